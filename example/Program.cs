@@ -12,7 +12,6 @@ public static class Program {
 	public static void Main(string[] args) {
 		Host.Reset("PlayerPrefs.txt");
 		if (args.Contains("--android")) Host.Platform=RuntimePlatform.Android;
-		Host.MousePosition=new Vector3(Host.Width/2,Host.Height/2,0);
 		Scenes.Register();
 		Host.Load("LocStart");
 		Host.Frame();
@@ -56,7 +55,8 @@ public static class Program {
 				Press(float.Parse(word[1]),float.Parse(word[2]),count(3));
 				return "";
 			case "touch":
-				Touch touch=new Touch { position=new Vector2(float.Parse(word[1]),float.Parse(word[2])), phase=TouchPhase.Began };
+				// Finger ids start at 1, since ControlsData.LastTap 0 means no finger holds a key.
+				Touch touch=new Touch { fingerId=1, position=new Vector2(float.Parse(word[1]),float.Parse(word[2])), phase=TouchPhase.Began };
 				for (int i=0; i<count(3); i++) {
 					Host.Touches.Add(touch);
 					Frames(1);

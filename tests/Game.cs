@@ -1,0 +1,56 @@
+using UnityEngine;
+using System;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization=true)]
+
+/// <summary>
+/// Starts the example's scenes afresh and plays them with the example's commands.
+/// </summary>
+static class Game {
+	public static void Start(string scene) {
+		string prefs=Path.Combine(Path.GetTempPath(),"prefs-"+Path.GetRandomFileName());
+		Host.Reset(prefs);
+		foreach (FieldInfo field in typeof(ControlsData).GetFields(BindingFlags.Static|BindingFlags.Public)) {
+			if (!field.IsLiteral) field.SetValue(null,field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+		}
+		typeof(ControlsData).TypeInitializer.Invoke(null,null);
+		Scenes.Register();
+		Host.Load(scene);
+		Host.Frame();
+	}
+	
+	/// <summary>
+	/// From the title menu with no save into the first frame of a round.
+	/// </summary>
+	public static void Round() {
+		Start("LocStart");
+		Run("click New game", "click buttonStartPic", "frames 1");
+	}
+	
+	public static void Run(params string[] commands) {
+		foreach (string command in commands) {
+			Assert.Equal("",Program.Run(command));
+			Assert.DoesNotContain(Host.Events,e => e.StartsWith("Exception"));
+		}
+	}
+	
+	public static bool Shows(string text) {
+		return Host.Drawn.Exists(d => d.text==text);
+	}
+	
+	public static T Get<T>(string name) where T : Component {
+		return GameObject.Find(name).GetComponent<T>();
+	}
+	
+	public static int Stat(string name) {
+		return Get<LevelStatistic>("__LevelStatistic").GetLevelStat(name).BaseValue;
+	}
+	
+	public static Transform Player { get { return GameObject.FindGameObjectWithTag("Player").transform; } }
+	public static Weapon Weapon { get { return GameObject.Find("Player").GetComponentInChildren<Weapon>(); } }
+	public static GameObject[] Mobs { get { return GameObject.FindGameObjectsWithTag("Mob"); } }
+	public static string Ammo { get { return Get<GUIText>("AmmoText").text; } }
+}

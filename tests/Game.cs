@@ -10,13 +10,16 @@ using Xunit;
 /// Starts the example's scenes afresh and plays them with the example's commands.
 /// </summary>
 static class Game {
+	// ControlsData's statics as the game starts, put back before each test.
+	static readonly FieldInfo[] inputFields=typeof(ControlsData).GetFields(BindingFlags.Static|BindingFlags.Public);
+	static readonly object[] inputStart=Array.ConvertAll(inputFields,field => field.GetValue(null));
+	
 	public static void Start(string scene) {
 		string prefs=Path.Combine(Path.GetTempPath(),"prefs-"+Path.GetRandomFileName());
 		Host.Reset(prefs);
-		foreach (FieldInfo field in typeof(ControlsData).GetFields(BindingFlags.Static|BindingFlags.Public)) {
-			if (!field.IsLiteral) field.SetValue(null,field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+		for (int i=0; i<inputFields.Length; i++) {
+			if (!inputFields[i].IsLiteral) inputFields[i].SetValue(null,inputStart[i]);
 		}
-		typeof(ControlsData).TypeInitializer.Invoke(null,null);
 		Scenes.Register();
 		Host.Load(scene);
 		Host.Frame();

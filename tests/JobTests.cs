@@ -72,6 +72,7 @@ public class JobTests {
 		Assert.True(Game.Player.position.x>1);
 		Game.Run("mouse 700 417");
 		Assert.Equal("4/5",Game.Ammo);
+		Assert.True(GameObject.Find("HRifle(Clone)") && !GameObject.Find("MP5(Clone)"));
 	}
 	
 	[Fact]
@@ -86,6 +87,8 @@ public class JobTests {
 		Game.Run("key Escape");
 		Assert.Equal(1,Time.timeScale);
 		Assert.False(Game.Shows("Continue"));
+		Game.Run("key Menu", "click Quit game");
+		Assert.Equal("Quit",Host.Events.Last());
 	}
 	
 	[Fact]

@@ -1,0 +1,285 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// The rules, branches and error paths that the jobs rest on.
+/// </summary>
+public class RuleTests {
+	[Fact]
+	public void NewGameAsksOnlyOverASaveAndKeepsBothVolumes() {
+		Game.Start("LocStart");
+		PlayerPrefs.SetInt("Level",2);
+		PlayerPrefs.SetInt("SoundVolume",30);
+		PlayerPrefs.SetInt("MusicVolume",40);
+		Game.Run("frames 1", "click New game");
+		Assert.True(Game.Shows("Continue"));
+		Assert.True(Game.Shows("Are you sure?"));
+		Game.Run("click No");
+		Assert.False(Game.Shows("Are you sure?"));
+		Assert.Empty(Host.Events);
+		Game.Run("click New game", "click Yes");
+		Assert.False(PlayerPrefs.HasKey("Level"));
+		Assert.Equal(new[] {30, 40},new[] {PlayerPrefs.GetInt("SoundVolume"), PlayerPrefs.GetInt("MusicVolume")});
+		Assert.Equal(new[] {"LoadLevel Loc0"},Host.Events);
+	}
+	
+	[Fact]
+	public void EscapeSavesTheOptionsAndExitQuits() {
+		Game.Start("LocStart");
+		Game.Run("click Options", "mouse 500 230", "key Escape", "click ButtonExit");
+		Assert.Equal(75,PlayerPrefs.GetInt("MusicVolume"));
+		Assert.Equal(new[] {"Quit"},Host.Events);
+	}
+	
+	[Fact]
+	public void SavedProgressIsLoaded() {
+		Game.Start("LocStart");
+		foreach (string stat in new[] {"BonusSpeed", "ReloadSpeedBonus", "ShootAccuracy"}) {
+			PlayerPrefs.SetInt(stat,2);
+			PlayerPrefs.SetInt(stat+" - cost",150);
+		}
+		PlayerPrefs.SetInt("Level",4);
+		PlayerPrefs.SetInt("Money",300);
+		PlayerPrefs.SetString("WeaponSlot1","UMP");
+		PlayerPrefs.SetString("WeaponSlot2","MP5");
+		Game.Run("frames 1", "click Continue");
+		BaseCharacter player=Game.Get<BaseCharacter>("BaseChar");
+		Assert.Equal(new[] {300, 4, 2, 150},new[] {player.FreeMoney, player.Level, player.GetPlayerStat(2).BaseValue, player.GetPlayerStat(2).CostLevelUp});
+		Assert.Equal("UMP",player.WeaponSlot1);
+	}
+	
+	[Fact]
+	public void LockedWeaponCannotBeChosenAndEscapeLeavesTheStore() {
+		Game.Start("LocStart");
+		Game.Run("click New game", "click Store", "click Textures/Weapon/Locked/UMP");
+		Assert.True(Game.Shows("Weapon is locked."));
+		Assert.False(Game.Shows("SLOT 1\nSELECT"));
+		Game.Run("key Escape");
+		Assert.True(Game.Shows("Store"));
+	}
+	
+	[Fact]
+	public void FingerDragsTheStoreTilesWithInertia() {
+		Game.Start("LocStart");
+		Host.Platform=RuntimePlatform.Android;
+		Game.Run("click New game", "click Store");
+		MenuMain menu=Game.Get<MenuMain>("MenuMain");
+		Host.Touches.Add(new Touch { fingerId=1, position=new Vector2(300,300), deltaPosition=new Vector2(-20,0), phase=TouchPhase.Moved });
+		Game.Run("frames 1");
+		Host.Touches.Clear();
+		float dragged=menu.scrollPosition.x;
+		Game.Run("frames 10");
+		Assert.True(dragged>=20 && menu.scrollPosition.x>dragged+100);
+	}
+	
+	[Fact]
+	public void UpgradeIsRefusedWhenMoneyIsShort() {
+		Game.Start("LocStart");
+		Game.Run("click New game");
+		BaseCharacter player=Game.Get<BaseCharacter>("BaseChar");
+		player.FreeMoney=99;
+		Game.Run("click Stats", "click 1");
+		Assert.Equal(new[] {99, 1, 1},new[] {player.FreeMoney, player.GetPlayerStat(0).BaseValue, player.Level});
+	}
+	
+	[Fact]
+	public void PhoneFingerSlidingOffAKeyKeepsPressingItAndOtherTapsShoot() {
+		Game.Round();
+		Host.Platform=RuntimePlatform.Android;
+		Host.Touches.Add(new Touch { fingerId=1, position=new Vector2(120,72), phase=TouchPhase.Began });
+		Game.Run("frames 1");
+		Host.Touches[0]=new Touch { fingerId=1, position=new Vector2(300,300), phase=TouchPhase.Moved };
+		Game.Run("frames 25");
+		Host.Touches[0]=new Touch { fingerId=1, position=new Vector2(300,300), phase=TouchPhase.Ended };
+		Game.Run("frames 1");
+		Host.Touches.Clear();
+		Assert.True(Game.Player.position.x>1);
+		Game.Run("touch 400 300");
+		Assert.Equal(29,Game.Get<Weapon>("MP5(Clone)").curAmmo);
+	}
+	
+	[Fact]
+	public void PauseButtonRestartAndBackToMenu() {
+		Game.Round();
+		Game.Run("key W 25", "mouse 35 445");
+		Assert.Equal(0,Time.timeScale);
+		Assert.Equal("PlayTexture",Game.Get<GUITexture>("PauseButton").texture.name);
+		Game.Run("click Restart");
+		Assert.Equal(1,Time.timeScale);
+		Assert.Equal(Vector3.zero,Game.Player.position);
+		Game.Run("key Menu", "click Back to menu");
+		Assert.Equal(1,Time.timeScale);
+		Assert.Equal("LoadLevel Loc0",Host.Events.Last());
+	}
+	
+	[Fact]
+	public void ReloadIsNeverShorterThanTheMinimumAndNeedsASpareClip() {
+		Game.Start("LocStart");
+		Game.Run("click New game");
+		Game.Get<BaseCharacter>("BaseChar").GetPlayerStat("ReloadSpeedBonus").BaseValue=10;
+		Game.Run("click buttonStartPic", "mouse 400 300", "key R");
+		Weapon mp5=Game.Get<Weapon>("MP5(Clone)");
+		Assert.InRange(mp5.CurReloadTime,0.9f,1f);
+		Game.Run("frames 60");
+		mp5.curCapacityCount=0;
+		Game.Run("mouse 400 300", "key R");
+		Assert.Equal(0,mp5.CurReloadTime);
+		Assert.Equal("0/29",Game.Ammo);
+	}
+	
+	[Fact]
+	public void ShootStickAimsAtAMobInsideItsCone() {
+		Game.Round();
+		// The stick points about 17 degrees off the mob, inside the 15 + 5 degree cone.
+		Game.Run("mouse 690 106 10", "frames 20");
+		Assert.True(Game.Mobs.Single().GetComponent<Health>().CurrentHealth<30);
+	}
+	
+	[Fact]
+	public void SolidThingsStopThePlayerAndRigidbodiesArePushed() {
+		Game.Round();
+		Game.Run("key S 100");
+		Assert.InRange(Game.Player.position.z,-3.5f,-3f);
+		Game.Run("key A 14", "key S 150");
+		Assert.True(GameObject.Find("Door").transform.position.z<-8);
+	}
+	
+	[Fact]
+	public void CameraFollowsAndTheWheelZooms() {
+		Game.Round();
+		Game.Run("scroll -1", "key D 50", "frames 100");
+		Vector3 cam=Camera.main.transform.position;
+		Assert.InRange(cam.y,9f,9.2f);
+		Assert.InRange(cam.x-Game.Player.position.x,-0.1f,0.1f);
+	}
+	
+	[Fact]
+	public void ShotgunSplitsIntoPelletsOrDealsThemAllPointBlank() {
+		Game.Start("LocStart");
+		Game.Run("click New game");
+		Game.Get<BaseCharacter>("BaseChar").WeaponSlot2="SawedOff";
+		Game.Run("click buttonStartPic", "frames 1");
+		GameObject mob=Game.Mobs.Single();
+		mob.GetComponent<Mob>().enabled=false;
+		mob.transform.position=new Vector3(0,0,1);
+		Health health=mob.GetComponent<Health>();
+		Game.Run("mouse 400 300");
+		Assert.Equal(30-12,health.CurrentHealth);
+		mob.transform.position=new Vector3(10,0,0);
+		Game.Run("key Q", "mouse 400 300", "frames 40");
+		Assert.Equal(1+6,Game.Stat("ShotsPerformed"));
+		mob.transform.position=new Vector3(0,0,1);
+		Game.Run("mouse 400 300");
+		Assert.Equal(18-6*8,health.CurrentHealth);
+		Assert.Equal(1+6,Game.Stat("ShotsAccurate"));
+	}
+	
+	[Fact]
+	public void SniperBulletHitsEachTargetOnceAndStopsAtTheGenerator() {
+		Game.Round();
+		GameObject first=Game.Mobs.Single();
+		first.GetComponent<Mob>().enabled=false;
+		first.transform.position=new Vector3(0,0,6);
+		// A second collider in front of the same mob: one target, hit once.
+		GameObject shield=new GameObject("Shield");
+		shield.AddComponent<BoxCollider>();
+		shield.transform.position=new Vector3(0,0,7);
+		shield.transform.parent=first.transform;
+		GameObject second=(GameObject)Object.Instantiate(first,new Vector3(0,0,4),Quaternion.identity);
+		GameObject prefab=((GameObject)Resources.Load("Weapons/HRifle")).GetComponent<Weapon>().bullet;
+		GameObject shot=(GameObject)Object.Instantiate(prefab,new Vector3(0,0,9),Quaternion.LookRotation(Vector3.back));
+		shot.GetComponent<AmmoData>().SetAmmoData(new Vector3(0,0,9),40,40,10,11,true);
+		// 18 frames carry it past the generator but not as far as the doors.
+		Game.Run("frames 18");
+		Assert.Equal(new[] {20, 20, 100, 290},new[] {first, second, Game.Player.gameObject, GameObject.FindGameObjectWithTag("Generator")}.Select(o => o.GetComponent<Health>().CurrentHealth));
+		Assert.False(shot);
+	}
+	
+	[Fact]
+	public void TurretBulletPassesThePlayerTurretsAndGeneratorToHitAMob() {
+		Game.Round();
+		GameObject mob=Game.Mobs.Single();
+		mob.GetComponent<Mob>().enabled=false;
+		mob.transform.position=new Vector3(0,0,3);
+		GameObject turret=GameObject.FindGameObjectWithTag("Turret");
+		turret.transform.position=new Vector3(0,0,-2);
+		GameObject shot=new GameObject("TurretBullet");
+		shot.transform.position=new Vector3(0,0,-6);
+		shot.AddComponent<turretbullet>();
+		shot.AddComponent<AmmoData>().SetAmmoData(new Vector3(0,0,-6),20,40,10,11,false);
+		Game.Run("frames 20");
+		Assert.Equal(new[] {20, 100, 100, 300},new[] {mob, turret, Game.Player.gameObject, GameObject.FindGameObjectWithTag("Generator")}.Select(o => o.GetComponent<Health>().CurrentHealth));
+		Assert.False(shot);
+	}
+	
+	[Fact]
+	public void EachKillByThePlayerPaysOnceAndTheGeneratorFallingEndsTheRound() {
+		Game.Round();
+		Health mob=Game.Mobs.Single().GetComponent<Health>();
+		Health other=((GameObject)Object.Instantiate(mob.gameObject)).GetComponent<Health>();
+		mob.ApplyDamage(100,false);
+		other.ApplyDamage(100,true);
+		other.ApplyDamage(100,true);
+		GameObject.FindGameObjectWithTag("Generator").GetComponent<Health>().ApplyDamage(1000,false);
+		Game.Run("frames 1");
+		Assert.Equal(new[] {1, 10},new[] {Game.Stat("KilledEnemy"), Game.Stat("EarnedMoney")});
+		Assert.Null(GameObject.FindGameObjectWithTag("Generator"));
+		Assert.True(ControlsData.Locked);
+	}
+	
+	[Fact]
+	public void ResultsShowNoAccuracyWithoutShotsAndTheTimeAsMinutesAndPaddedSeconds() {
+		Game.Round();
+		Game.Run("frames 3250");
+		Game.Player.GetComponent<Health>().ApplyDamage(1000,false);
+		Game.Run("frames 160");
+		Assert.True(Game.Shows("1:05"));
+		Assert.True(Game.Shows("0%"));
+	}
+	
+	[Fact]
+	public void EarnedMoneyMovesOverInTenthsThenSingleUnits() {
+		Game.Round();
+		BaseCharacter player=Game.Get<BaseCharacter>("BaseChar");
+		Game.Get<LevelStatistic>("__LevelStatistic").GetLevelStat("EarnedMoney").BaseValue=25;
+		Game.Player.GetComponent<Health>().ApplyDamage(1000,false);
+		List<int> seen=new List<int> {0};
+		for (int i=0; i<400; i++) {
+			Game.Run("frames 1");
+			if (player.FreeMoney!=seen.Last()) seen.Add(player.FreeMoney);
+		}
+		Assert.Equal(new[] {0, 2, 4, 6}.Concat(Enumerable.Range(7,19)),seen);
+		Game.Run("click To main menu");
+		Assert.False(ControlsData.Locked);
+		Assert.Equal("LoadLevel Loc0",Host.Events.Last());
+	}
+	
+	[Fact]
+	public void SpendingTheLastBonusPlacesAMineAndHidesTheButton() {
+		Game.Round();
+		ControlsData.CurBonus=ControlsData.MineBonus;
+		ControlsData.BonusCount=1;
+		GUITexture button=Game.Get<GUITexture>("BonusButton");
+		button.enabled=Game.Get<GUIText>("Text").enabled=true;
+		Game.Run("frames 25", "mouse 400 60");
+		Assert.Equal("Mine(Clone)",GameObject.FindGameObjectWithTag("Item").name);
+		Assert.False(button.enabled || Game.Get<GUIText>("Text").enabled);
+		Assert.Equal(0,ControlsData.CurBonus);
+	}
+	
+	[Fact]
+	public void MessengerWithoutOneTimeSendsEachTimeButSkipsADestroyedReceiver() {
+		Game.Start("LocStart");
+		Counter target=new GameObject("Target").AddComponent<Counter>();
+		Counter gone=new GameObject("Gone").AddComponent<Counter>();
+		Messenger messenger=new Messenger { recivers=new[] {new ReciverObject { Reciver=target.gameObject, Action="Hit", Delay=0.5f },
+			new ReciverObject { Reciver=gone.gameObject, Action="Hit", Delay=0.5f }} };
+		messenger.SendMessages(target);
+		messenger.SendMessages(target);
+		Object.Destroy(gone.gameObject);
+		Game.Run("frames 30");
+		Assert.Equal(new[] {2, 0},new[] {target.hits, gone.hits});
+	}
+}

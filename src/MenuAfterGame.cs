@@ -262,6 +262,12 @@ public class MenuAfterGame : MonoBehaviour
             Destroy(deleteItem);
         }
 
+        // A generator that outlived the round goes too, so the new round has one, at full health.
+        GameObject oldGenerator = GameObject.FindGameObjectWithTag("Generator");
+
+        if (oldGenerator)
+            Destroy(oldGenerator);
+
         Instantiate(Generator, GenPosition.position, GenPosition.rotation);
 
         GameObject[] _turrets = GameObject.FindGameObjectsWithTag("Turret");

@@ -146,6 +146,8 @@ public class JobTests {
 		Assert.False(Camera.main.GetComponent<MenuAfterGame>().enabled);
 		Assert.Equal(100,Game.Player.GetComponent<Health>().CurrentHealth);
 		Assert.Equal(Vector3.zero,Game.Player.position);
+		Game.Run("frames 1");
+		Assert.Single(GameObject.FindGameObjectsWithTag("Generator"));
 	}
 	
 	[Fact]

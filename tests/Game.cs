@@ -53,7 +53,6 @@ static class Game {
 	}
 	
 	public static Transform Player { get { return GameObject.FindGameObjectWithTag("Player").transform; } }
-	public static Weapon Weapon { get { return GameObject.Find("Player").GetComponentInChildren<Weapon>(); } }
 	public static GameObject[] Mobs { get { return GameObject.FindGameObjectsWithTag("Mob"); } }
 	public static string Ammo { get { return Get<GUIText>("AmmoText").text; } }
 }

@@ -94,7 +94,12 @@ public class JobTests {
 	[Fact]
 	public void PlayerMovesShootsAndReloads() {
 		Game.Round();
-		Game.Run("key W 50");
+		Host.Keys.Add(KeyCode.W);
+		Game.Run("frames 50");
+		Assert.True(GameObject.Find("Model").animation.IsPlaying("run"));
+		Host.Keys.Clear();
+		Game.Run("frames 1");
+		Assert.True(GameObject.Find("Model").animation.IsPlaying("idle"));
 		Assert.InRange(Game.Player.position.z,3.4f,3.6f);
 		// One shot every RateOfFire (0.1 s), that is every fifth or sixth frame.
 		Game.Run("mouse 400 300 30");

@@ -26,11 +26,30 @@ static class Game {
 	}
 	
 	/// <summary>
+	/// From the title menu with no save into Loc0; returns the new character.
+	/// </summary>
+	public static BaseCharacter NewGame() {
+		Start("LocStart");
+		Run("click New game");
+		return Get<BaseCharacter>("BaseChar");
+	}
+	
+	/// <summary>
 	/// From the title menu with no save into the first frame of a round.
 	/// </summary>
 	public static void Round() {
-		Start("LocStart");
-		Run("click New game", "click buttonStartPic", "frames 1");
+		NewGame();
+		Run("click buttonStartPic", "frames 1");
+	}
+	
+	/// <summary>
+	/// The first wave's mob, held still and silent at a point.
+	/// </summary>
+	public static GameObject StillMob(Vector3 at) {
+		GameObject mob=Mobs[0];
+		mob.GetComponent<Mob>().enabled=false;
+		mob.transform.position=at;
+		return mob;
 	}
 	
 	public static void Run(params string[] commands) {

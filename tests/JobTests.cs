@@ -19,9 +19,7 @@ public class JobTests {
 	
 	[Fact]
 	public void OneCharacterIsKeptWithDefaultSlotsAndSaved() {
-		Game.Start("LocStart");
-		Game.Run("click New game");
-		BaseCharacter player=Game.Get<BaseCharacter>("BaseChar");
+		BaseCharacter player=Game.NewGame();
 		Assert.Equal(new[] {"MP5", "HRifle"},new[] {player.WeaponSlot1, player.WeaponSlot2});
 		Game.Run("click Stats", "click Back to main");
 		Assert.Equal(1,PlayerPrefs.GetInt("Level"));
@@ -32,8 +30,8 @@ public class JobTests {
 	
 	[Fact]
 	public void StoreSwapsTheShownWeaponIntoSlotOne() {
-		Game.Start("LocStart");
-		Game.Run("click New game", "click Store", "click Textures/Weapon/HRifle", "click SLOT 1 SELECT", "click Back to main");
+		Game.NewGame();
+		Game.Run("click Store", "click Textures/Weapon/HRifle", "click SLOT 1 SELECT", "click Back to main");
 		Assert.Equal("HRifle",PlayerPrefs.GetString("WeaponSlot1",""));
 		Assert.Equal("MP5",PlayerPrefs.GetString("WeaponSlot2",""));
 		Assert.True(Game.Shows("Store"));
@@ -41,9 +39,7 @@ public class JobTests {
 	
 	[Fact]
 	public void StatsUpgradeSpendsMoneyAndUnlocksAWeapon() {
-		Game.Start("LocStart");
-		Game.Run("click New game");
-		BaseCharacter player=Game.Get<BaseCharacter>("BaseChar");
+		BaseCharacter player=Game.NewGame();
 		player.FreeMoney=150;
 		Game.Run("click Stats", "click 1", "frames 1");
 		Assert.Equal(50,player.FreeMoney);
@@ -56,8 +52,8 @@ public class JobTests {
 	
 	[Fact]
 	public void StartButtonShowsALoadingImageAndLoadsTheRound() {
-		Game.Start("LocStart");
-		Game.Run("click New game", "click Social", "click buttonStartPic");
+		Game.NewGame();
+		Game.Run("click Social", "click buttonStartPic");
 		Assert.True(Game.Shows("Loading0") || Game.Shows("Loading1"));
 		Assert.Equal(new[] {"LoadLevel Loc0", "OpenFeint.LaunchDashboard", "LoadLevel PlayScene0"},Host.Events);
 		Assert.NotNull(GameObject.Find("__GameMaster"));

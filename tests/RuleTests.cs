@@ -52,8 +52,8 @@ public class RuleTests {
 	
 	[Fact]
 	public void LockedWeaponCannotBeChosenAndEscapeLeavesTheStore() {
-		Game.Start("LocStart");
-		Game.Run("click New game", "click Store", "click Textures/Weapon/Locked/UMP");
+		Game.NewGame();
+		Game.Run("click Store", "click Textures/Weapon/Locked/UMP");
 		Assert.True(Game.Shows("Weapon is locked."));
 		Assert.False(Game.Shows("SLOT 1\nSELECT"));
 		Game.Run("key Escape");
@@ -76,9 +76,7 @@ public class RuleTests {
 	
 	[Fact]
 	public void UpgradeIsRefusedWhenMoneyIsShort() {
-		Game.Start("LocStart");
-		Game.Run("click New game");
-		BaseCharacter player=Game.Get<BaseCharacter>("BaseChar");
+		BaseCharacter player=Game.NewGame();
 		player.FreeMoney=99;
 		Game.Run("click Stats", "click 1");
 		Assert.Equal(new[] {99, 1, 1},new[] {player.FreeMoney, player.GetPlayerStat(0).BaseValue, player.Level});
@@ -116,9 +114,7 @@ public class RuleTests {
 	
 	[Fact]
 	public void ReloadIsNeverShorterThanTheMinimumAndNeedsASpareClip() {
-		Game.Start("LocStart");
-		Game.Run("click New game");
-		Game.Get<BaseCharacter>("BaseChar").GetPlayerStat("ReloadSpeedBonus").BaseValue=10;
+		Game.NewGame().GetPlayerStat("ReloadSpeedBonus").BaseValue=10;
 		Game.Run("click buttonStartPic", "mouse 400 300", "key R");
 		Weapon mp5=Game.Get<Weapon>("MP5(Clone)");
 		Assert.InRange(mp5.CurReloadTime,0.9f,1f);
@@ -157,13 +153,9 @@ public class RuleTests {
 	
 	[Fact]
 	public void ShotgunSplitsIntoPelletsOrDealsThemAllPointBlank() {
-		Game.Start("LocStart");
-		Game.Run("click New game");
-		Game.Get<BaseCharacter>("BaseChar").WeaponSlot2="SawedOff";
+		Game.NewGame().WeaponSlot2="SawedOff";
 		Game.Run("click buttonStartPic", "frames 1");
-		GameObject mob=Game.Mobs.Single();
-		mob.GetComponent<Mob>().enabled=false;
-		mob.transform.position=new Vector3(0,0,1);
+		GameObject mob=Game.StillMob(new Vector3(0,0,1));
 		Health health=mob.GetComponent<Health>();
 		Game.Run("mouse 400 300");
 		Assert.Equal(30-12,health.CurrentHealth);
@@ -179,9 +171,7 @@ public class RuleTests {
 	[Fact]
 	public void SniperBulletHitsEachTargetOnceAndStopsAtTheGenerator() {
 		Game.Round();
-		GameObject first=Game.Mobs.Single();
-		first.GetComponent<Mob>().enabled=false;
-		first.transform.position=new Vector3(0,0,6);
+		GameObject first=Game.StillMob(new Vector3(0,0,6));
 		// A second collider in front of the same mob: one target, hit once.
 		GameObject shield=new GameObject("Shield");
 		shield.AddComponent<BoxCollider>();
@@ -200,9 +190,7 @@ public class RuleTests {
 	[Fact]
 	public void TurretBulletPassesThePlayerTurretsAndGeneratorToHitAMob() {
 		Game.Round();
-		GameObject mob=Game.Mobs.Single();
-		mob.GetComponent<Mob>().enabled=false;
-		mob.transform.position=new Vector3(0,0,3);
+		GameObject mob=Game.StillMob(new Vector3(0,0,3));
 		GameObject turret=GameObject.FindGameObjectWithTag("Turret");
 		turret.transform.position=new Vector3(0,0,-2);
 		GameObject shot=new GameObject("TurretBullet");

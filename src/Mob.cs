@@ -15,11 +15,12 @@ public class Mob : MonoBehaviour {
 	
 	void Update() {
 		Transform target=null;
+		float nearest=range;
 		foreach (string targetTag in new string[] {"Player", "Generator"}) {
 			GameObject found=GameObject.FindGameObjectWithTag(targetTag);
-			if (found && Vector3.Distance(found.transform.position,transform.position)<=range
-			    && (target==null || Vector3.Distance(found.transform.position,transform.position)<Vector3.Distance(target.position,transform.position))) {
+			if (found && Vector3.Distance(found.transform.position,transform.position)<=nearest) {
 				target=found.transform;
+				nearest=Vector3.Distance(target.position,transform.position);
 			}
 		}
 		if (target==null) return;

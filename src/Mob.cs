@@ -15,12 +15,14 @@ public class Mob : MonoBehaviour {
 	
 	void Update() {
 		Transform target=null;
-		float nearest=range;
+		float nearest=0;
 		foreach (string targetTag in new string[] {"Player", "Generator"}) {
 			GameObject found=GameObject.FindGameObjectWithTag(targetTag);
-			if (found && Vector3.Distance(found.transform.position,transform.position)<=nearest) {
+			if (!found) continue;
+			float distance=Vector3.Distance(found.transform.position,transform.position);
+			if (target==null ? distance<=range : distance<nearest) {
 				target=found.transform;
-				nearest=Vector3.Distance(target.position,transform.position);
+				nearest=distance;
 			}
 		}
 		if (target==null) return;

@@ -29,7 +29,14 @@ public static class Program {
 	/// Runs one command; returns what went wrong, or an empty line.
 	/// </summary>
 	public static string Run(string line) {
-		string[] word=line.Split(new char[] {' '},StringSplitOptions.RemoveEmptyEntries);
+		try {
+			return Command(line.Split(new char[] {' '},StringSplitOptions.RemoveEmptyEntries));
+		} catch (Exception e) when (e is FormatException || e is OverflowException || e is ArgumentException || e is IndexOutOfRangeException) {
+			return Commands;
+		}
+	}
+	
+	static string Command(string[] word) {
 		Func<int,int> count=i => word.Length>i ? int.Parse(word[i]) : 1;
 		switch (word.Length>0 ? word[0] : "") {
 			case "frames":
@@ -46,8 +53,9 @@ public static class Program {
 				return "nothing drawn reads "+text;
 			case "key":
 				KeyCode key=(KeyCode)Enum.Parse(typeof(KeyCode),word[1]);
+				int held=count(2);
 				Host.Keys.Add(key);
-				Frames(count(2));
+				Frames(held);
 				Host.Keys.Remove(key);
 				Frames(1);
 				return "";
@@ -56,17 +64,30 @@ public static class Program {
 				return "";
 			case "touch":
 				// Finger ids start at 1, since ControlsData.LastTap 0 means no finger holds a key.
-				Touch touch=new Touch { fingerId=1, position=new Vector2(float.Parse(word[1]),float.Parse(word[2])), phase=TouchPhase.Began };
-				for (int i=0; i<count(3); i++) {
-					Host.Touches.Add(touch);
-					Frames(1);
-					Host.Touches.Clear();
-					touch.phase=TouchPhase.Stationary;
-				}
-				touch.phase=TouchPhase.Ended;
-				Host.Touches.Add(touch);
-				Frames(1);
-				Host.Touches.Clear();
+				Vector2 at=new Vector2(float.Parse(word[1]),float.Parse(word[2]));
+				int frames=count(3);
+				Finger(at,Vector2.zero,TouchPhase.Began);
+				for (int i=1; i<frames; i++) Finger(at,Vector2.zero,TouchPhase.Stationary);
+				Finger(at,Vector2.zero,TouchPhase.Ended);
+				return "";
+			case "drag":
+				Vector3 from=new Vector2(float.Parse(word[1]),float.Parse(word[2])), to=new Vector2(float.Parse(word[3]),float.Parse(word[4]));
+				int steps=count(5);
+				Finger(from,Vector2.zero,TouchPhase.Began);
+				for (int i=1; i<=steps; i++) Finger(from+(to-from)*i/steps,(to-from)/steps,TouchPhase.Moved);
+				Finger(to,Vector2.zero,TouchPhase.Ended);
+				return "";
+			case "bonus":
+				// Hands over a bonus as a pickup would; the pickups are not among the scripts.
+				int bonuses=int.Parse(word[2]);
+				if (word[1]!="turret" && word[1]!="mine") break;
+				GameObject button=GameObject.FindGameObjectWithTag("BonusButton");
+				if (!button) return "no bonus button in this scene";
+				ControlsData.CurBonus=word[1]=="turret" ? ControlsData.TurretBonus : ControlsData.MineBonus;
+				ControlsData.BonusCount=bonuses;
+				GUIText label=button.transform.Find("Text").GetComponent<GUIText>();
+				button.GetComponent<GUITexture>().enabled=label.enabled=true;
+				label.text="X"+bonuses;
 				return "";
 			case "scroll":
 				Host.Axes["Mouse ScrollWheel"]=float.Parse(word[1]);
@@ -74,7 +95,18 @@ public static class Program {
 				Host.Axes.Clear();
 				return "";
 		}
-		return "commands: frames N, click TEXT, key NAME [N], mouse X Y [N], touch X Y [N], scroll V";
+		return Commands;
+	}
+	
+	const string Commands="commands: frames N, click TEXT, key NAME [N], mouse X Y [N], touch X Y [N], drag X1 Y1 X2 Y2 [N], bonus turret|mine N, scroll V";
+	
+	/// <summary>
+	/// One frame with finger 1 at a point.
+	/// </summary>
+	static void Finger(Vector2 position, Vector2 delta, TouchPhase phase) {
+		Host.Touches.Add(new Touch { fingerId=1, position=position, deltaPosition=delta, phase=phase });
+		Frames(1);
+		Host.Touches.Clear();
 	}
 	
 	static void Press(float x, float y, int frames) {

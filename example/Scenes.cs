@@ -101,9 +101,20 @@ public static class Scenes {
 		return go;
 	}
 	
+	/// <summary>
+	/// A turret that reaches the mobs' spawn points from the generator's side.
+	/// </summary>
+	static GameObject Armed(GameObject turret, GameObject bullet) {
+		Turret gun=turret.AddComponent<Turret>();
+		gun.bullet=bullet;
+		gun.range=18;
+		return turret;
+	}
+	
 	static void PlayScene0() {
 		Texts.Clear();
 		GameObject testbulletPrefab=Bullet<testbullet>("Bullet");
+		GameObject turretbulletPrefab=Bullet<turretbullet>("TurretBullet");
 		GameObject shell=Host.Prefab(new GameObject("Shell"));
 		Body(shell,false);
 		
@@ -114,7 +125,7 @@ public static class Scenes {
 		MenuAfterGame results=cam.AddComponent<MenuAfterGame>();
 		results.enabled=false;
 		results.Generator=Target("Generator",300);
-		results.Turret=Target("Turret",100);
+		results.Turret=Armed(Target("Turret",100),turretbulletPrefab);
 		results.GenPosition=Make("GenPosition","Untagged",0,new Vector3(0,0,-4),null).transform;
 		results.TurretsPosition=new Transform[] {Make("TurretPosition","Untagged",0,new Vector3(-3,0,-4),null).transform, Make("TurretPosition","Untagged",0,new Vector3(3,0,-4),null).transform};
 		// The left door is pushed by the player, the right one stops him.
@@ -181,7 +192,10 @@ public static class Scenes {
 		spawner.mob=Target("Mob",30);
 		spawner.mob.layer=9;
 		Body(spawner.mob,true);
-		spawner.mob.AddComponent<Mob>().bullet=testbulletPrefab;
+		Mob mob=spawner.mob.AddComponent<Mob>();
+		mob.bullet=testbulletPrefab;
+		// The spawn points are 15 to 16 units from the generator: the mobs' fire reaches it.
+		mob.range=17;
 		spawner.spawnPoints=new Transform[] {Make("SpawnPoint","Untagged",0,new Vector3(-6,0,10),null).transform,
 			Make("SpawnPoint","Untagged",0,new Vector3(0,0,12),null).transform, Make("SpawnPoint","Untagged",0,new Vector3(6,0,10),null).transform};
 		master.AddComponent<GameMaster>();
@@ -216,7 +230,7 @@ public static class Scenes {
 			weapon.MenuPic=Tex("Textures/Weapon/"+name);
 			Host.Resource("Weapons/"+name,model3d);
 		}
-		GameObject turret=Target("MobileTurret",100);
+		GameObject turret=Armed(Target("MobileTurret",100),turretbulletPrefab);
 		GameObject mine=Target("Mine",1);
 		turret.tag=mine.tag="Item";
 		mine.collider.isTrigger=true;

@@ -43,13 +43,18 @@ static class Game {
 	}
 	
 	/// <summary>
-	/// The first wave's mob, held still and silent at a point.
+	/// The first wave's mob, held still and silent at a point, and the turrets held too.
 	/// </summary>
 	public static GameObject StillMob(Vector3 at) {
+		HoldTurrets();
 		GameObject mob=Mobs[0];
 		mob.GetComponent<Mob>().enabled=false;
 		mob.transform.position=at;
 		return mob;
+	}
+	
+	public static void HoldTurrets() {
+		foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Turret")) turret.GetComponent<Turret>().enabled=false;
 	}
 	
 	public static void Run(params string[] commands) {

@@ -106,7 +106,8 @@ public class JobTests {
 		Assert.Equal(1,Game.Get<GUITexture>("SwitchWeapon").color.r);
 		Game.Run("frames 90");
 		Assert.Equal("3/30",Game.Ammo);
-		Assert.Equal(1,Game.Get<GUIText>("HPBar").material.color.g);
+		// The mobs' fire has hit the player by now: the bar is as green as the health is full.
+		Assert.Equal(Game.Player.GetComponent<Health>().CurrentHealth/100f,Game.Get<GUIText>("HPBar").material.color.g,3);
 	}
 	
 	[Fact]
@@ -136,11 +137,12 @@ public class JobTests {
 		Game.Run("mouse 708 106 50", "key W 100");
 		for (int i=0; i<300 && !ControlsData.Locked; i++) Game.Run("frames 5");
 		Assert.True(ControlsData.Locked);
+		Game.HoldTurrets();
 		int earned=Game.Stat("EarnedMoney");
 		Assert.True(earned>0);
 		Game.Run("frames 100");
 		Assert.Equal(earned,PlayerPrefs.GetInt("Money"));
-		Game.Run("frames 200");
+		Game.Run("frames 250");
 		Assert.True(Game.Shows((earned/10).ToString()));
 		Assert.Equal(earned,Game.Get<BaseCharacter>("BaseChar").FreeMoney);
 		Game.Run("click Play again");
@@ -154,11 +156,7 @@ public class JobTests {
 	[Fact]
 	public void BonusPlacesATurretInFrontOfThePlayer() {
 		Game.Round();
-		// As a pickup would: the bonus is handed over and its button shown.
-		ControlsData.CurBonus=ControlsData.TurretBonus;
-		ControlsData.BonusCount=3;
-		Game.Get<GUITexture>("BonusButton").enabled=Game.Get<GUIText>("Text").enabled=true;
-		Game.Run("frames 25", "mouse 400 60");
+		Game.Run("bonus turret 3", "frames 25", "mouse 400 60");
 		Assert.Equal(Game.Player.position+Game.Player.forward,GameObject.FindGameObjectWithTag("Item").transform.position);
 		Assert.Equal("X2",Game.Get<GUIText>("Text").text);
 	}

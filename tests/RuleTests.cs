@@ -66,12 +66,10 @@ public class RuleTests {
 		Host.Platform=RuntimePlatform.Android;
 		Game.Run("click New game", "click Store");
 		MenuMain menu=Game.Get<MenuMain>("MenuMain");
-		Host.Touches.Add(new Touch { fingerId=1, position=new Vector2(300,300), deltaPosition=new Vector2(-20,0), phase=TouchPhase.Moved });
-		Game.Run("frames 1");
-		Host.Touches.Clear();
+		Game.Run("drag 400 300 300 300 5");
 		float dragged=menu.scrollPosition.x;
 		Game.Run("frames 10");
-		Assert.True(dragged>=20 && menu.scrollPosition.x>dragged+100);
+		Assert.True(dragged>=100 && menu.scrollPosition.x>dragged+100);
 	}
 	
 	[Fact]
@@ -86,13 +84,7 @@ public class RuleTests {
 	public void PhoneFingerSlidingOffAKeyKeepsPressingItAndOtherTapsShoot() {
 		Game.Round();
 		Host.Platform=RuntimePlatform.Android;
-		Host.Touches.Add(new Touch { fingerId=1, position=new Vector2(120,72), phase=TouchPhase.Began });
-		Game.Run("frames 1");
-		Host.Touches[0]=new Touch { fingerId=1, position=new Vector2(300,300), phase=TouchPhase.Moved };
-		Game.Run("frames 25");
-		Host.Touches[0]=new Touch { fingerId=1, position=new Vector2(300,300), phase=TouchPhase.Ended };
-		Game.Run("frames 1");
-		Host.Touches.Clear();
+		Game.Run("drag 120 72 300 300 30");
 		Assert.True(Game.Player.position.x>1);
 		Game.Run("touch 400 300");
 		Assert.Equal(29,Game.Get<Weapon>("MP5(Clone)").curAmmo);
@@ -188,18 +180,19 @@ public class RuleTests {
 	}
 	
 	[Fact]
-	public void TurretBulletPassesThePlayerTurretsAndGeneratorToHitAMob() {
+	public void TurretShotsPassThePlayerTurretsAndGeneratorAndItsKillsPay() {
 		Game.Round();
 		GameObject mob=Game.StillMob(new Vector3(0,0,3));
-		GameObject turret=GameObject.FindGameObjectWithTag("Turret");
-		turret.transform.position=new Vector3(0,0,-2);
-		GameObject shot=new GameObject("TurretBullet");
-		shot.transform.position=new Vector3(0,0,-6);
-		shot.AddComponent<turretbullet>();
-		shot.AddComponent<AmmoData>().SetAmmoData(new Vector3(0,0,-6),20,40,10,11,false);
-		Game.Run("frames 20");
-		Assert.Equal(new[] {20, 100, 100, 300},new[] {mob, turret, Game.Player.gameObject, GameObject.FindGameObjectWithTag("Generator")}.Select(o => o.GetComponent<Health>().CurrentHealth));
-		Assert.False(shot);
+		Health health=mob.GetComponent<Health>();
+		GameObject[] turrets=GameObject.FindGameObjectsWithTag("Turret");
+		turrets[0].transform.position=new Vector3(0,0,-6);
+		turrets[0].GetComponent<Turret>().enabled=true;
+		turrets[1].transform.position=new Vector3(0,0,-2);
+		for (int i=0; i<200 && health.CurrentHealth==30; i++) Game.Run("frames 1");
+		Assert.InRange(health.CurrentHealth,21,25);
+		Assert.Equal(new[] {100, 100, 300},new[] {turrets[1], Game.Player.gameObject, GameObject.FindGameObjectWithTag("Generator")}.Select(o => o.GetComponent<Health>().CurrentHealth));
+		for (int i=0; i<400 && mob; i++) Game.Run("frames 1");
+		Assert.Equal(new[] {1, 10},new[] {Game.Stat("KilledEnemy"), Game.Stat("EarnedMoney")});
 	}
 	
 	[Fact]
@@ -220,6 +213,7 @@ public class RuleTests {
 	[Fact]
 	public void ResultsShowNoAccuracyWithoutShotsAndTheTimeAsMinutesAndPaddedSeconds() {
 		Game.Round();
+		Game.StillMob(new Vector3(0,0,12));
 		Game.Run("frames 3250");
 		Game.Player.GetComponent<Health>().ApplyDamage(1000,false);
 		Game.Run("frames 160");
@@ -230,6 +224,7 @@ public class RuleTests {
 	[Fact]
 	public void EarnedMoneyMovesOverInTenthsThenSingleUnits() {
 		Game.Round();
+		Game.StillMob(new Vector3(0,0,12));
 		BaseCharacter player=Game.Get<BaseCharacter>("BaseChar");
 		Game.Get<LevelStatistic>("__LevelStatistic").GetLevelStat("EarnedMoney").BaseValue=25;
 		Game.Player.GetComponent<Health>().ApplyDamage(1000,false);
@@ -247,11 +242,8 @@ public class RuleTests {
 	[Fact]
 	public void SpendingTheLastBonusPlacesAMineAndHidesTheButton() {
 		Game.Round();
-		ControlsData.CurBonus=ControlsData.MineBonus;
-		ControlsData.BonusCount=1;
 		GUITexture button=Game.Get<GUITexture>("BonusButton");
-		button.enabled=Game.Get<GUIText>("Text").enabled=true;
-		Game.Run("frames 25", "mouse 400 60");
+		Game.Run("bonus mine 1", "frames 25", "mouse 400 60");
 		Assert.Equal("Mine(Clone)",GameObject.FindGameObjectWithTag("Item").name);
 		Assert.False(button.enabled || Game.Get<GUIText>("Text").enabled);
 		Assert.Equal(0,ControlsData.CurBonus);

@@ -12,9 +12,13 @@ namespace UnityEngine {
 		public static int depth;
 		static Vector2 offset;
 		static Stack<Vector2> offsets=new Stack<Vector2>();
+		static Rect? view;
 		
 		static bool Draw(string kind, Rect rect, string text, Texture image, GUIStyle style) {
 			Rect onScreen=new Rect(rect.x+offset.x,rect.y+offset.y,rect.width,rect.height);
+			// A control wholly outside the open scroll view is clipped away: not drawn, not clicked.
+			if (view.HasValue && (onScreen.x>=view.Value.x+view.Value.width || onScreen.x+onScreen.width<=view.Value.x
+			                      || onScreen.y>=view.Value.y+view.Value.height || onScreen.y+onScreen.height<=view.Value.y)) return false;
 			if (string.IsNullOrEmpty(text)) text=image ? image.name : style!=null && style.normal.background ? style.normal.background.name : "";
 			Host.drawn.Add(new Drawn { kind=kind, text=text, rect=onScreen });
 			return Host.click.HasValue && onScreen.Contains(Host.click.Value);
@@ -56,11 +60,18 @@ namespace UnityEngine {
 		}
 		
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical) {
+			// The scroll bars keep the view inside the content.
+			scrollPosition=new Vector2(Mathf.Clamp(scrollPosition.x,0,Math.Max(viewRect.width-position.width,0)),
+			                           Mathf.Clamp(scrollPosition.y,0,Math.Max(viewRect.height-position.height,0)));
+			view=position;
 			Push(new Vector2(position.x-scrollPosition.x-viewRect.x,position.y-scrollPosition.y-viewRect.y));
 			return scrollPosition;
 		}
 		
-		public static void EndScrollView() { offset=offsets.Pop(); }
+		public static void EndScrollView() {
+			offset=offsets.Pop();
+			view=null;
+		}
 		
 		static void Push(Vector2 by) {
 			offsets.Push(offset);
@@ -70,6 +81,7 @@ namespace UnityEngine {
 		internal static void Reset() {
 			offset=Vector2.zero;
 			offsets.Clear();
+			view=null;
 		}
 	}
 	

@@ -63,7 +63,6 @@ public static class Program {
 				Press(float.Parse(word[1]),float.Parse(word[2]),count(3));
 				return "";
 			case "touch":
-				// Finger ids start at 1, since ControlsData.LastTap 0 means no finger holds a key.
 				Vector2 at=new Vector2(float.Parse(word[1]),float.Parse(word[2]));
 				int frames=count(3);
 				Finger(at,Vector2.zero,TouchPhase.Began);
@@ -101,7 +100,8 @@ public static class Program {
 	const string Commands="commands: frames N, click TEXT, key NAME [N], mouse X Y [N], touch X Y [N], drag X1 Y1 X2 Y2 [N], bonus turret|mine N, scroll V";
 	
 	/// <summary>
-	/// One frame with finger 1 at a point.
+	/// One frame with finger 1 at a point. Finger ids start at 1, since ControlsData.LastTap 0 means
+	/// no finger holds a key.
 	/// </summary>
 	static void Finger(Vector2 position, Vector2 delta, TouchPhase phase) {
 		Host.Touches.Add(new Touch { fingerId=1, position=position, deltaPosition=delta, phase=phase });

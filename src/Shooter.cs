@@ -24,6 +24,8 @@ public abstract class Shooter : MonoBehaviour {
 	protected abstract bool IsPlayer { get; }
 	
 	void Update() {
+		// The player's turrets hold fire once the round has ended, so the results stand.
+		if (IsPlayer && ControlsData.Locked) return;
 		Transform target=null;
 		float nearest=0;
 		foreach (GameObject found in Targets()) {

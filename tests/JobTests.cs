@@ -137,7 +137,6 @@ public class JobTests {
 		Game.Run("mouse 708 106 50", "key W 100");
 		for (int i=0; i<300 && !ControlsData.Locked; i++) Game.Run("frames 5");
 		Assert.True(ControlsData.Locked);
-		Game.HoldTurrets();
 		int earned=Game.Stat("EarnedMoney");
 		Assert.True(earned>0);
 		Game.Run("frames 100");

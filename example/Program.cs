@@ -78,10 +78,12 @@ public static class Program {
 				return "";
 			case "bonus":
 				// Hands over a bonus as a pickup would; the pickups are not among the scripts.
+				// A pickup comes in a frame of play, once the HUD has started and hidden the button.
 				int bonuses=int.Parse(word[2]);
 				if (word[1]!="turret" && word[1]!="mine") break;
 				GameObject button=GameObject.FindGameObjectWithTag("BonusButton");
 				if (!button) return "no bonus button in this scene";
+				Frames(1);
 				ControlsData.CurBonus=word[1]=="turret" ? ControlsData.TurretBonus : ControlsData.MineBonus;
 				ControlsData.BonusCount=bonuses;
 				GUIText label=button.transform.Find("Text").GetComponent<GUIText>();

@@ -46,15 +46,11 @@ static class Game {
 	/// The first wave's mob, held still and silent at a point, and the turrets held too.
 	/// </summary>
 	public static GameObject StillMob(Vector3 at) {
-		HoldTurrets();
+		foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Turret")) turret.GetComponent<Turret>().enabled=false;
 		GameObject mob=Mobs[0];
 		mob.GetComponent<Mob>().enabled=false;
 		mob.transform.position=at;
 		return mob;
-	}
-	
-	public static void HoldTurrets() {
-		foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Turret")) turret.GetComponent<Turret>().enabled=false;
 	}
 	
 	public static void Run(params string[] commands) {

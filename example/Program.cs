@@ -102,11 +102,10 @@ public static class Program {
 	const string Commands="commands: frames N, click TEXT, key NAME [N], mouse X Y [N], touch X Y [N], drag X1 Y1 X2 Y2 [N], bonus turret|mine N, scroll V";
 	
 	/// <summary>
-	/// One frame with finger 1 at a point. Finger ids start at 1, since ControlsData.LastTap 0 means
-	/// no finger holds a key.
+	/// One frame with the first finger, id 0, at a point.
 	/// </summary>
 	static void Finger(Vector2 position, Vector2 delta, TouchPhase phase) {
-		Host.Touches.Add(new Touch { fingerId=1, position=position, deltaPosition=delta, phase=phase });
+		Host.Touches.Add(new Touch { fingerId=0, position=position, deltaPosition=delta, phase=phase });
 		Frames(1);
 		Host.Touches.Clear();
 	}

@@ -168,6 +168,9 @@ public static class Scenes {
 		GUITexture slot=Picture("SwitchWeapon",new Vector3(0,0,1),gui.transform);
 		slot.gameObject.AddComponent<Controls>().button=Controls.Button.SwitchWeapon;
 		Picture("WeaponPic",new Vector3(0,0,0.5f),slot.transform);
+		GUITexture reload=Picture("Reload",new Vector3(0,0,1),gui.transform);
+		reload.pixelInset=new Rect(520,400,70,70);
+		reload.gameObject.AddComponent<Controls>().button=Controls.Button.Reload;
 		Text("AmmoText","",slot.transform).pixelOffset=new Vector2(20,20);
 		Text("MoneyText","$0",gui.transform);
 		Text("HPBar","",gui.transform);

@@ -25,8 +25,12 @@ public class Aligner : MonoBehaviour {
 			case Aligns.Center:
 				target=camera.ScreenToWorldPoint(new Vector3(Screen.width/2,Screen.height/2,Vector3.Distance(aligner.position,camera.transform.position)));
 			break;
-			// TopLeft and TopRight have no case; target stays at zero and the offset is taken from
-			// the world origin.
+			case Aligns.TopLeft:
+				target=camera.ScreenToWorldPoint(new Vector3(0,Screen.height,Vector3.Distance(aligner.position,camera.transform.position)));
+			break;
+			case Aligns.TopRight:
+				target=camera.ScreenToWorldPoint(new Vector3(Screen.width,Screen.height,Vector3.Distance(aligner.position,camera.transform.position)));
+			break;
 			default:
 			break;
 		}

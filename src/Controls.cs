@@ -75,6 +75,10 @@ public class Controls : MonoBehaviour {
 				ControlsData.LastTap=id;
 				ControlsData.LastKey=this;
 				break;
+			case Button.Reload:
+			case Button.Recharge:
+				ControlsData.Reload=true;
+				break;
 			case Button.SwitchWeapon:
 				ControlsData.SwitchWeapon=true;
 				break;

@@ -29,7 +29,7 @@ public static class ControlsData {
 	public static byte CurBonus=0;
 	public static int BonusCount=0;
 	/// <summary>
-	/// 0 means no finger holds a direction key.
+	/// The finger holding LastKey; with LastKey null no finger holds a direction key.
 	/// </summary>
 	public static int LastTap=0;
 }

@@ -116,7 +116,7 @@ public class ControlsManager : MonoBehaviour {
 								ControlsData.ShootOverrided=true;
 								ControlsData.ShootVector=(hit.point-ShootCenter.position).normalized;
 							}
-						} else if (ControlsData.LastTap==touch.fingerId) {
+						} else if (ControlsData.LastTap==touch.fingerId && ControlsData.LastKey) {
 							// A finger that slid off its direction key keeps pressing that key.
 							ControlsData.LastKey.Press(ControlsData.LastTap);
 						} else {

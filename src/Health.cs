@@ -19,7 +19,7 @@ public class Health : MonoBehaviour {
 		CurrentHealth-=damage;
 		if (CurrentHealth>0) return;
 		if (tag=="Mob") {
-			if (isPlayer) {
+			if (isPlayer && GameObject.Find("__LevelStatistic")) {
 				LevelStatistic lvlStats=GameObject.Find("__LevelStatistic").GetComponent<LevelStatistic>();
 				lvlStats.GetLevelStat("KilledEnemy").BaseValue++;
 				lvlStats.GetLevelStat("EarnedMoney").BaseValue+=reward;

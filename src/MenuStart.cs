@@ -83,14 +83,16 @@ public class MenuStart : MonoBehaviour
 
 	void Update () 
 	{
-		// Escape from options saves the sliders just as the Back button does; from any page it
-		// returns to the main page.
+		// Escape from options saves the sliders and swaps the backgrounds just as the Back button
+		// does; from any page it returns to the main page.
 		if (Input.GetKeyUp(KeyCode.Escape))
 		{
 			if (_curMenu == MENU_OPTIONS)
 			{
 				PlayerPrefs.SetInt("SoundVolume", (int)(_soundVolume * 100));
 				PlayerPrefs.SetInt("MusicVolume", (int)(_musicVolume * 100));			
+				Background[0].enabled = true;
+				Background[1].enabled = false;
 			}
 			
 			_curMenu = MENU_MAIN;

@@ -174,10 +174,10 @@ public class Movement : MonoBehaviour {
 		// Layers 2, 8 and 10 are left out of the aim raycast.
 		int layerMask = ~((1 << 2) | (1 << 8) | (1 << 10));
 
-		Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask);
+		bool aimed = Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask);
 		
 		
-		if (!ControlsData.ShootOverrided)
+		if (!ControlsData.ShootOverrided && aimed)
 	    {
 		// Turning is skipped when the aim point is within 1 unit on the ground plane, which keeps
 		// the player from spinning at its own feet.
@@ -262,25 +262,25 @@ public class Movement : MonoBehaviour {
 		else
 		  isTouch = Input.GetMouseButton(0) && !ControlsData.ShootOverrided && (ControlsData.LastTap == 0);
 		
-		if (isTouch)
+		if (isTouch && aimed)
           Shot(hit.point);
 	    
 		if (ControlsData.Reload)
 		{
-		  PreReloadWeapon(weapon);	
+		  if (weapon != null) PreReloadWeapon(weapon);	
 		  
 		  ControlsData.Reload = false;
 		}
 		
 		// Reload time counts down each step and is clamped to 0, since the reload and fire checks
 		// compare with 0 exactly.
-		if (weapon.CurReloadTime > 0)
+		if (weapon != null && weapon.CurReloadTime > 0)
 		 weapon.CurReloadTime -= Time.deltaTime;
 	
-		if (weapon.CurReloadTime < 0)
+		if (weapon != null && weapon.CurReloadTime < 0)
 		   weapon.CurReloadTime = 0f;
 		
-		switchCapacity(weapon);   
+		if (weapon != null) switchCapacity(weapon);   
 		
 		if (Input.GetKeyUp(KeyCode.T))                  //Временная вставка для тестов
 		{
@@ -292,7 +292,7 @@ public class Movement : MonoBehaviour {
 		// These shared flags are reset at the end so a touch or stick shot acts for a single step
 		// only.
 		ControlsData.touched = false;
-		playerAnim.Proceed();
+		if (playerAnim) playerAnim.Proceed();
 		ControlsData.ShootOverrided = false;
 	}
 	

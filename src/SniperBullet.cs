@@ -84,12 +84,11 @@ public class SniperBullet : MonoBehaviour {
 			if (lvlStat) {
 				lvlStatClass=lvlStat.GetComponent<LevelStatistic>();
 			}
-			lvlStatClass.GetLevelStat("ShotsPerformed").BaseValue++;
+			if (lvlStatClass) lvlStatClass.GetLevelStat("ShotsPerformed").BaseValue++;
 		}
 		Health enemy=other.GetComponent<Health>();
 		if (enemy) {
 			enemy.ApplyDamage(System.Convert.ToInt32(gameObject.name),true);
-			lvlStatClass.GetLevelStat("ShotsAccurate").BaseValue++;
 			hit=true;
 		}
 		Destroy(gameObject);

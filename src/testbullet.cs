@@ -79,12 +79,12 @@ public class testbullet : MonoBehaviour {
 			if (lvlStat) {
 				lvlStatClass=lvlStat.GetComponent<LevelStatistic>();
 			}
-			lvlStatClass.GetLevelStat("ShotsPerformed").BaseValue++;
+			if (lvlStatClass) lvlStatClass.GetLevelStat("ShotsPerformed").BaseValue++;
 		}
 		Health enemy=other.GetComponent<Health>();
 		if (enemy) {
 			enemy.ApplyDamage(System.Convert.ToInt32(gameObject.name),true);
-			lvlStatClass.GetLevelStat("ShotsAccurate").BaseValue++;
+			if (lvlStatClass) lvlStatClass.GetLevelStat("ShotsAccurate").BaseValue++;
 		}
 		Destroy(gameObject);
 	}

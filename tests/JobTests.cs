@@ -69,6 +69,8 @@ public class JobTests {
 		Game.Run("mouse 700 417");
 		Assert.Equal("4/5",Game.Ammo);
 		Assert.True(GameObject.Find("HRifle(Clone)") && !GameObject.Find("MP5(Clone)"));
+		Game.Run("mouse 400 300", "frames 25", "mouse 555 435");
+		Assert.Equal("Reloading",Game.Ammo);
 	}
 	
 	[Fact]
@@ -161,9 +163,16 @@ public class JobTests {
 	}
 	
 	[Fact]
-	public void AlignerPutsTheHudGroupsOnTheBottomCorners() {
+	public void AlignerPutsTheHudGroupsOnTheScreenCorners() {
 		Game.Round();
 		Camera hud=GameObject.FindGameObjectWithTag("HUDCamera").camera;
+		GameObject top=new GameObject("Top");
+		top.AddComponent<Aligner>().align=Aligner.Aligns.TopRight;
+		Transform aligner=new GameObject("Aligner").transform;
+		aligner.position=new Vector3(0,-100,10);
+		aligner.parent=top.transform;
+		Game.Run("frames 1");
+		Assert.True(Vector2.Distance(hud.WorldToScreenPoint(aligner.position),new Vector2(800,480))<0.01f);
 		Vector3 left=hud.WorldToScreenPoint(GameObject.Find("MovePad").transform.Find("Aligner").position);
 		Vector3 right=hud.WorldToScreenPoint(GameObject.Find("ShootJoystick").transform.Find("Aligner").position);
 		Assert.True(Vector2.Distance(left,new Vector2(0,0))<0.01f);

@@ -30,6 +30,8 @@ public class RuleTests {
 		Game.Start("LocStart");
 		Game.Run("click Options", "mouse 500 230", "key Escape", "click ButtonExit");
 		Assert.Equal(75,PlayerPrefs.GetInt("MusicVolume"));
+		GUITexture[] backgrounds=Game.Get<MenuStart>("MenuStart").Background;
+		Assert.True(backgrounds[0].enabled && !backgrounds[1].enabled);
 		Assert.Equal(new[] {"Quit"},Host.Events);
 	}
 	
@@ -118,6 +120,26 @@ public class RuleTests {
 	}
 	
 	[Fact]
+	public void AimingWhereNothingIsHitNeitherTurnsNorShoots() {
+		Game.Round();
+		Object.DestroyImmediate(GameObject.Find("Ground"));
+		Game.Player.position=new Vector3(5,0,0);
+		Quaternion before=Game.Player.rotation;
+		Game.Run("mouse 100 400");
+		Assert.Equal(before,Game.Player.rotation);
+		Assert.Equal(30,Game.Get<Weapon>("MP5(Clone)").curAmmo);
+	}
+	
+	[Fact]
+	public void WithoutAWeaponThePlayerStillMoves() {
+		Game.NewGame();
+		Host.Load("PlayScene0");
+		GameObject.FindGameObjectWithTag("Weapon").tag="Untagged";
+		Game.Run("key W 25", "key R", "mouse 400 300");
+		Assert.True(Game.Player.position.z>1);
+	}
+	
+	[Fact]
 	public void ShootStickAimsAtAMobInsideItsCone() {
 		Game.Round();
 		// The stick points about 17 degrees off the mob, inside the 15 + 5 degree cone.
@@ -158,6 +180,20 @@ public class RuleTests {
 		Game.Run("mouse 400 300");
 		Assert.Equal(18-6*8,health.CurrentHealth);
 		Assert.Equal(1+6,Game.Stat("ShotsAccurate"));
+	}
+	
+	[Fact]
+	public void PointBlankHitsCountOnceAndNeedNoLevelStatistic() {
+		Game.Round();
+		GameObject mob=Game.StillMob(new Vector3(0,0,1));
+		mob.GetComponent<Health>().CurrentHealth=100;
+		Game.Run("key Q", "mouse 400 300");
+		Assert.Equal(new[] {1, 1},new[] {Game.Stat("ShotsPerformed"), Game.Stat("ShotsAccurate")});
+		Object.Destroy(GameObject.Find("__LevelStatistic"));
+		Game.Run("key Q", "mouse 400 300");
+		Assert.Equal(100-60-12,mob.GetComponent<Health>().CurrentHealth);
+		Game.Run("key Q", "mouse 400 300");
+		Assert.False(mob);
 	}
 	
 	[Fact]

@@ -19,8 +19,9 @@ public class Health : MonoBehaviour {
 		CurrentHealth-=damage;
 		if (CurrentHealth>0) return;
 		if (tag=="Mob") {
-			if (isPlayer && GameObject.Find("__LevelStatistic")) {
-				LevelStatistic lvlStats=GameObject.Find("__LevelStatistic").GetComponent<LevelStatistic>();
+			GameObject lvlStat=GameObject.Find("__LevelStatistic");
+			if (isPlayer && lvlStat) {
+				LevelStatistic lvlStats=lvlStat.GetComponent<LevelStatistic>();
 				lvlStats.GetLevelStat("KilledEnemy").BaseValue++;
 				lvlStats.GetLevelStat("EarnedMoney").BaseValue+=reward;
 				GameObject.FindGameObjectWithTag("MoneyText").GetComponent<GUIText>().text="$"+lvlStats.GetLevelStat("EarnedMoney").BaseValue;

@@ -274,13 +274,16 @@ public class Movement : MonoBehaviour {
 		
 		// Reload time counts down each step and is clamped to 0, since the reload and fire checks
 		// compare with 0 exactly.
-		if (weapon != null && weapon.CurReloadTime > 0)
-		 weapon.CurReloadTime -= Time.deltaTime;
+		if (weapon != null)
+		{
+		  if (weapon.CurReloadTime > 0)
+		   weapon.CurReloadTime -= Time.deltaTime;
 	
-		if (weapon != null && weapon.CurReloadTime < 0)
-		   weapon.CurReloadTime = 0f;
+		  if (weapon.CurReloadTime < 0)
+		     weapon.CurReloadTime = 0f;
 		
-		if (weapon != null) switchCapacity(weapon);   
+		  switchCapacity(weapon);   
+		}
 		
 		if (Input.GetKeyUp(KeyCode.T))                  //Временная вставка для тестов
 		{

@@ -55,8 +55,10 @@ public class ShotgunBullet : MonoBehaviour {
 			// The object's name must parse as an integer damage value; every pellet is counted as
 			// hitting at once.
 			enemy.ApplyDamage(System.Convert.ToInt32(gameObject.name)*pelletCount,true);
-			if (lvlStatClass) lvlStatClass.GetLevelStat("ShotsPerformed").BaseValue+=pelletCount;
-			if (lvlStatClass) lvlStatClass.GetLevelStat("ShotsAccurate").BaseValue+=pelletCount;			
+			if (lvlStatClass) {
+				lvlStatClass.GetLevelStat("ShotsPerformed").BaseValue+=pelletCount;
+				lvlStatClass.GetLevelStat("ShotsAccurate").BaseValue+=pelletCount;
+			}
 		}
 		Destroy(gameObject);
 	}

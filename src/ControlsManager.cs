@@ -58,7 +58,7 @@ public class ControlsManager : MonoBehaviour {
 			SetPause(false);
 			return;
 		}
-		if (Application.platform==RuntimePlatform.Android || Application.platform==RuntimePlatform.Android) {
+		if (Application.platform==RuntimePlatform.Android) {
 			Touch[] touches=Input.touches;
 			foreach (Touch touch in touches) {
         		if (touch.phase == TouchPhase.Began) {
@@ -90,10 +90,9 @@ public class ControlsManager : MonoBehaviour {
 	
 	void FixedUpdate () {
 		if (ControlsData.Locked) return;
-		if (Application.platform==RuntimePlatform.Android || Application.platform==RuntimePlatform.Android) {
+		if (Application.platform==RuntimePlatform.Android) {
 			Touch[] touches=Input.touches;
-			// 1024 is 1 << 10, the same layer the mouse path uses for world-space controls.
-			int layer=1024;
+			int layer=1 << 10;
 			foreach (Touch touch in touches) {
 				if (touch.phase!=TouchPhase.Canceled && touch.phase!=TouchPhase.Ended) {
 					GUIElement elem=gui.HitTest(new Vector3(touch.position.x,touch.position.y,0));
@@ -106,7 +105,7 @@ public class ControlsManager : MonoBehaviour {
 							controls.Press(touch.fingerId);
 						}
 					} else {
-						Ray ray = cam.camera.ScreenPointToRay(touch.position);
+						Ray ray = cam.ScreenPointToRay(touch.position);
 						RaycastHit hit;
 						if (Physics.Raycast(ray, out hit, Mathf.Infinity, layer)) {
 							Controls control=hit.transform.gameObject.GetComponent<Controls>();
@@ -173,7 +172,7 @@ public class ControlsManager : MonoBehaviour {
 					}
 				} else {
 					int layer= 1 << 10;
-					Ray ray = cam.camera.ScreenPointToRay(Input.mousePosition);
+					Ray ray = cam.ScreenPointToRay(Input.mousePosition);
 					RaycastHit hit;
 					if (Physics.Raycast(ray, out hit, Mathf.Infinity, layer)) {
 						controls=hit.transform.gameObject.GetComponent<Controls>();

@@ -127,7 +127,6 @@ namespace UnityEngine {
 		
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		
-		public Camera camera { get { return gameObject.camera; } }
 		public Collider collider { get { return gameObject.collider; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Animation animation { get { return gameObject.animation; } }

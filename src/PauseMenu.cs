@@ -27,7 +27,7 @@ public class PauseMenu : MonoBehaviour {
 		if (GUI.Button(new Rect(menuPos.x+buttonDist,menuPos.y+buttonDist,menuPos.width-buttonDist*2,buttonHeight),"Continue")) {
 			controls.SetPause(false);
 		}
-		if (GUI.Button(new Rect(new Rect(menuPos.x+buttonDist,menuPos.y+buttonDist*2+buttonHeight,menuPos.width-buttonDist*2,buttonHeight)),"Restart")) {
+		if (GUI.Button(new Rect(menuPos.x+buttonDist,menuPos.y+buttonDist*2+buttonHeight,menuPos.width-buttonDist*2,buttonHeight),"Restart")) {
 			// The level is reset while still paused, then time resumes; disabling hides the menu
 			// at once.
 			Camera.main.GetComponent<MenuAfterGame>().ResetLevel();

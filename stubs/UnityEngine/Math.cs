@@ -149,7 +149,6 @@ namespace UnityEngine {
 	public struct Rect {
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x=x; this.y=y; this.width=width; this.height=height; }
-		public Rect(Rect source) : this(source.x,source.y,source.width,source.height) {}
 		public bool Contains(Vector2 point) { return point.x>=x && point.x<x+width && point.y>=y && point.y<y+height; }
 	}
 	

@@ -137,7 +137,7 @@ public class Movement : MonoBehaviour {
 	{		
 		HPBar.text = playerHealth.CurrentHealth.ToString() + "\n_____\n\n" + playerHealth.maxHealth.ToString();
 		// Colour goes from red at 0 health to green at full; maxHealth of zero divides by zero.
-		HPBar.material.color = Color.Lerp(Color.red, Color.green, (float)playerHealth.CurrentHealth / (float)(playerHealth.maxHealth));
+		HPBar.material.color = Color.Lerp(Color.red, Color.green, (float)playerHealth.CurrentHealth / playerHealth.maxHealth);
 		
 		// Zoom goes up in 0.1 steps while below 2.0 and down while at least 1.0, so it can reach
 		// about 0.9 at the low end.
@@ -309,7 +309,7 @@ public class Movement : MonoBehaviour {
 			return false;
 	  
 		  weaponModel = newWeapon.transform;
-	      weapon      = (Weapon)newWeapon.GetComponent("Weapon");
+	      weapon      = newWeapon.GetComponent<Weapon>();
 		  bulletSpawn = weaponModel.Find("BulletSpawn");
 		  weaponFire.transform.parent = bulletSpawn;
 		  weaponFlash.transform.parent = bulletSpawn;

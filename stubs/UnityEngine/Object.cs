@@ -77,11 +77,6 @@ namespace UnityEngine {
 			return null;
 		}
 		
-		public Component GetComponent(string type) {
-			foreach (Component c in components) if (c.GetType().Name==type) return c;
-			return null;
-		}
-		
 		public T GetComponentInChildren<T>() where T : Component {
 			T found=GetComponent<T>();
 			foreach (Transform child in transform.children) if (found==null) found=child.gameObject.GetComponentInChildren<T>();

@@ -59,8 +59,7 @@ public class MenuAfterGame : MonoBehaviour
         gameMaster = GameObject.Find("__GameMaster");
         lvlStats = levelStatistic.GetComponent<LevelStatistic>();
 
-        GameObject _plr = GameObject.Find("BaseChar");
-        baseChar = _plr.GetComponent<BaseCharacter>();
+        baseChar = GameObject.Find("BaseChar").GetComponent<BaseCharacter>();
     }
 
     // Use this for initialization

@@ -62,11 +62,8 @@ public class MenuStart : MonoBehaviour
 		
 		// Volumes are stored as whole percents 0..100 and held here as 0..1; a missing key counts
 		// as 100, so 100 becomes 1.0.
-		int sound = PlayerPrefs.GetInt("SoundVolume", 100);
-		_soundVolume = sound / 100f;
-		
-		int music = PlayerPrefs.GetInt("MusicVolume", 100);
-		_musicVolume = music / 100f;
+		_soundVolume = PlayerPrefs.GetInt("SoundVolume", 100) / 100f;
+		_musicVolume = PlayerPrefs.GetInt("MusicVolume", 100) / 100f;
 		
 
 		StartCoroutine(AchivementsInit());

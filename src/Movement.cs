@@ -109,16 +109,13 @@ public class Movement : MonoBehaviour {
 		AmmoText.text = weapon.curCapacityCount + "/" + weapon.curAmmo;
 		
 		
-		GameObject bChar = GameObject.Find("BaseChar");
-		BaseCharacter bc = bChar.GetComponent<BaseCharacter>();
+		BaseCharacter baseChar = GameObject.Find("BaseChar").GetComponent<BaseCharacter>();
 		
-		_bonusSpeedUp = bc.GetPlayerStat("BonusSpeed").BaseValue;
-		_reloadSpeedUp = bc.GetPlayerStat("ReloadSpeedBonus").BaseValue;
-		_bonusAccuracy = bc.GetPlayerStat("ShootAccuracy").BaseValue;
+		_bonusSpeedUp = baseChar.GetPlayerStat("BonusSpeed").BaseValue;
+		_reloadSpeedUp = baseChar.GetPlayerStat("ReloadSpeedBonus").BaseValue;
+		_bonusAccuracy = baseChar.GetPlayerStat("ShootAccuracy").BaseValue;
 		
-		int sound = PlayerPrefs.GetInt("SoundVolume", 100);
-		float soundValue = sound / 100f;
-        AudioListener.volume = soundValue;
+        AudioListener.volume = PlayerPrefs.GetInt("SoundVolume", 100) / 100f;
 		
 		playerAnim = gameObject.GetComponentInChildren<PlayerAnimation>();
 		

@@ -60,7 +60,7 @@ public class testbullet : MonoBehaviour {
 		if (ammo.isPlayer && other.tag=="Player") return;
 		if (other.transform.root.rigidbody) {
 			Rigidbody rigid=other.transform.root.rigidbody;
-			if (!rigid.isKinematic) other.transform.root.rigidbody.AddForce(transform.forward,ForceMode.Impulse);
+			if (!rigid.isKinematic) rigid.AddForce(transform.forward,ForceMode.Impulse);
 		}
 		Health health=other.transform.root.GetComponent<Health>();
 		if (health) {

@@ -242,10 +242,10 @@ public class MenuAfterGame : MonoBehaviour
         if (money)
             money.text = "$0";
 
-        GameObject d = GameObject.FindGameObjectWithTag("Doors");
+        GameObject doors = GameObject.FindGameObjectWithTag("Doors");
 
-        if (d)
-            Destroy(d);
+        if (doors)
+            Destroy(doors);
 
         // The old doors are destroyed before a fresh set is spawned, so only one set stays tagged
         // "Doors".

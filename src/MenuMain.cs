@@ -474,9 +474,9 @@ public class MenuMain : MonoBehaviour {
                 // the break.
                 if (_player.Level == System.Convert.ToInt32(_weaponInfo[i, 0]))
                 {
-                    GameObject tempObj = new GameObject("UnlockAnim");
-                    UnlockWeaponAnim tempScript = tempObj.AddComponent<UnlockWeaponAnim>();
-                    tempScript.SetName("Textures/Weapon/" + ((WeaponName)i).ToString());
+                    GameObject unlockObject = new GameObject("UnlockAnim");
+                    UnlockWeaponAnim unlockAnim = unlockObject.AddComponent<UnlockWeaponAnim>();
+                    unlockAnim.SetName("Textures/Weapon/" + ((WeaponName)i).ToString());
                     break;
                 }
             }
@@ -566,9 +566,9 @@ public class MenuMain : MonoBehaviour {
     /// </summary>
     private void DeleteCharacterData()
     {
-        int _temp = PlayerPrefs.GetInt("SoundVolume", 100);
+        int soundVolume = PlayerPrefs.GetInt("SoundVolume", 100);
         PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("SoundVolume", _temp);
+        PlayerPrefs.SetInt("SoundVolume", soundVolume);
     }
 
     /// <summary>

@@ -346,10 +346,10 @@ public class Movement : MonoBehaviour {
 				// removed after 3 seconds.
 				for(int i = 0; i < weapon.Capacity; i++)
 			    {
-				GameObject shot = Instantiate(weapon.shell, shellSpawn.position, shellSpawn.rotation) as GameObject;
+				GameObject shellObj = Instantiate(weapon.shell, shellSpawn.position, shellSpawn.rotation) as GameObject;
 
-				shot.rigidbody.AddForce((myTransform.up + myTransform.right * Random.Range(-5, 5) + myTransform.forward * Random.Range(-0.9f, 0.9f)), ForceMode.VelocityChange);
-				Destroy(shot, 3);
+				shellObj.rigidbody.AddForce((myTransform.up + myTransform.right * Random.Range(-5, 5) + myTransform.forward * Random.Range(-0.9f, 0.9f)), ForceMode.VelocityChange);
+				Destroy(shellObj, 3);
 				}
 			}
 		weaponAudio.PlayOneShot(weapon.noAmmoSound);
@@ -406,14 +406,14 @@ public class Movement : MonoBehaviour {
 		Vector3 tempShootVector = Vector3.zero;
 		
 		GameObject[] mobs = GameObject.FindGameObjectsWithTag("Mob");
-		foreach(GameObject t in mobs)
+		foreach(GameObject mob in mobs)
 		{
-			if (!Physics.Linecast(myTransform.position, t.transform.position, ~((1 << 8) | (1 << 9))))
+			if (!Physics.Linecast(myTransform.position, mob.transform.position, ~((1 << 8) | (1 << 9))))
 			{
-			  if (Quaternion.Angle(lookVector, Quaternion.LookRotation(t.transform.position - myTransform.position)) <= ControlsData.AutoAimAccuracy + _bonusAccuracy * accuracyPesUp)
+			  if (Quaternion.Angle(lookVector, Quaternion.LookRotation(mob.transform.position - myTransform.position)) <= ControlsData.AutoAimAccuracy + _bonusAccuracy * accuracyPesUp)
 			  {
-				if ((tempShootVector == Vector3.zero) || (Vector3.Distance(myTransform.position, tempShootVector) > Vector3.Distance(myTransform.position, t.transform.position)))
-				  tempShootVector = t.transform.position;
+				if ((tempShootVector == Vector3.zero) || (Vector3.Distance(myTransform.position, tempShootVector) > Vector3.Distance(myTransform.position, mob.transform.position)))
+				  tempShootVector = mob.transform.position;
 			  }
 			}
 		}

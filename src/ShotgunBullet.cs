@@ -29,14 +29,14 @@ public class ShotgunBullet : MonoBehaviour {
 		// and spawns no pellets.
 		if (pointBlank) return;
 		for (int i=0; i<pelletCount; i++) {
-			GameObject temp=Instantiate(pellet,spawnPosition,spawnRotation) as GameObject;
+			GameObject pelletObj=Instantiate(pellet,spawnPosition,spawnRotation) as GameObject;
 			// Random.Range with ints excludes the upper bound, so each pellet turns a whole number
 			// of degrees from -15 to 14.
-			temp.transform.RotateAround(temp.transform.position,Vector3.up,Random.Range(-15,15));
-			temp.name="Pellet";
-			AmmoData tmpAmmo=temp.GetComponent<AmmoData>();
-			if (tmpAmmo) {
-				tmpAmmo.SetAmmoData(ammo.startPoint,ammo.maxRange,ammo.bulletSpeed,ammo.minDamage,ammo.maxDamage,ammo.isPlayer);
+			pelletObj.transform.RotateAround(pelletObj.transform.position,Vector3.up,Random.Range(-15,15));
+			pelletObj.name="Pellet";
+			AmmoData pelletAmmo=pelletObj.GetComponent<AmmoData>();
+			if (pelletAmmo) {
+				pelletAmmo.SetAmmoData(ammo.startPoint,ammo.maxRange,ammo.bulletSpeed,ammo.minDamage,ammo.maxDamage,ammo.isPlayer);
 			}
 		}
 		Destroy(gameObject);
